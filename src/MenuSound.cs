@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MenuSound : MonoBehaviour {
+
+	void Start () {
+        DontDestroyOnLoad(transform);
+	}
+
+}
