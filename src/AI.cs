@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AI : MonoBehaviour {
+
+	public bool stunned;
+	public bool slowed;
+}
