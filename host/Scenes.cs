@@ -76,7 +76,7 @@ public static class Scenes {
 		p.child = Obj ("StorePage", p.gameObject);
 		p.upgrade1Button = Obj ("Upgrade1Button", p.child);
 		p.upgrade2Button = Obj ("Upgrade2Button", p.child);
-		p.GreyPanel = Obj ("GreyPanel", p.gameObject);
+		p.GreyPanel = Obj ("GreyPanel", p.child);
 		p.pleaseWait = Obj ("PleaseWait", p.GreyPanel);
 		p.window = Obj ("Window", p.GreyPanel);
 		Txt ("WindowText", p.window);
