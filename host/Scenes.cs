@@ -44,6 +44,17 @@ public static class Scenes {
 		return Obj (name, parent).AddComponent<Image> ();
 	}
 
+	// Three buttons of a list, each an Image with a "Name" Text.
+	static GameObject[] ListButtons (string name, GameObject list, out Text[] names) {
+		var buttons = new GameObject[3];
+		names = new Text[3];
+		for (int i = 0; i < 3; i++) {
+			buttons [i] = Img (name + i, list).gameObject;
+			names [i] = Txt ("Name", buttons [i]);
+		}
+		return buttons;
+	}
+
 	static Sprite[] Sprites (string name, int count) {
 		return Enumerable.Range (0, count).Select (i => new Sprite (name + i)).ToArray ();
 	}
@@ -105,13 +116,7 @@ public static class Scenes {
 		bw.secondaryCamera = cam;
 		bw.podium = podium;
 		bw.buildingListPanel = Obj ("BuildingListPanel", bw.gameObject).GetComponent<RectTransform> ();
-		bw.buttons = new GameObject[3];
-		bw.buttonNames = new Text[3];
-		for (int i = 0; i < 3; i++) {
-			bw.buttons [i] = Obj ("BuildButton" + i, bw.buildingListPanel.gameObject);
-			bw.buttons [i].AddComponent<Image> ();
-			bw.buttonNames [i] = Txt ("Name", bw.buttons [i]);
-		}
+		bw.buttons = ListButtons ("BuildButton", bw.buildingListPanel.gameObject, out bw.buttonNames);
 		bw.buildingName = Txt ("BuildingName", bw.gameObject);
 		bw.BuildingDescription = Txt ("BuildingDescription", bw.gameObject);
 		bw.cost = Txt ("Cost", bw.gameObject);
@@ -180,13 +185,7 @@ public static class Scenes {
 		lp.secondaryCanvas = canvas;
 		lp.SecondaryCam = cam;
 		lp.rectPanelListing = Obj ("EnemyList", lp.gameObject).GetComponent<RectTransform> ();
-		lp.enemyButton = new GameObject[3];
-		lp.text = new Text[3];
-		for (int i = 0; i < 3; i++) {
-			lp.enemyButton [i] = Obj ("EnemyButton" + i, lp.rectPanelListing.gameObject);
-			lp.enemyButton [i].AddComponent<Image> ();
-			lp.text [i] = Txt ("Name", lp.enemyButton [i]);
-		}
+		lp.enemyButton = ListButtons ("EnemyButton", lp.rectPanelListing.gameObject, out lp.text);
 		lp.ElementBG = Img ("ElementBG", lp.gameObject);
 		lp.elements = Sprites ("Element", 4);
 		lp.gemReward = Txt ("GemReward", lp.gameObject);
