@@ -184,7 +184,6 @@ public class Coroutine {
 	internal string name;
 	internal double resumeAt;
 	internal int frame;
-	internal WWW www;
 }
 
 public class WaitForSeconds {
@@ -268,7 +267,7 @@ public static class Engine {
 			if (!c.owner || !c.owner.gameObject.activeInHierarchy)
 				routines.Remove (c);
 			else if (routines.Contains (c) && c.frame < frame && clock >= c.resumeAt - 1e-6) {
-				c.www?.Wait ();
+				(c.routine.Current as WWW)?.Wait ();
 				Step (c);
 			}
 		}
@@ -370,7 +369,6 @@ public static class Engine {
 			return;
 		}
 		c.resumeAt = clock + (c.routine.Current is WaitForSeconds w ? w.seconds : 0);
-		c.www = c.routine.Current as WWW;
 	}
 }
 }
