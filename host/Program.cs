@@ -32,8 +32,9 @@ public static class Program {
 			case "quit":
 				return false;
 			case "scene":
-				if (Scenes.Built.Contains (int.Parse (a [1])))
-					SceneManager.LoadScene (int.Parse (a [1]));
+				int scene = int.Parse (a [1]);
+				if (Scenes.Built.Contains (scene))
+					SceneManager.LoadScene (scene);
 				else
 					Console.WriteLine ("no scene " + a [1] + "; the scenes are " + string.Join (", ", Scenes.Built));
 				break;
