@@ -40,7 +40,7 @@ public static class Inventory {
 
 	static List<item> load (string key) {
 		string xml = PlayerPrefs.GetString (key);
-		if (xml == null) {
+		if (xml == "") {
 			return new List<item> ();
 		}
 		return (List<item>) serializer.Deserialize (new StringReader (xml));

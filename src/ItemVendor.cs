@@ -57,9 +57,9 @@ public class ItemVendor : MonoBehaviour {
 		VendorItems = Inventory.loadVendorItems();
 		listInventory();
 		
-		// "RefreshTime" holds DateTime.ToBinary as text; Convert.ToInt64 of a missing (null) key
-		// yields 0, which makes the next Update see a long absence and restock.
-		oldRefreshDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("RefreshTime")));
+		// "RefreshTime" holds DateTime.ToBinary as text; a missing key reads as "0", which makes the
+		// next Update see a long absence and restock.
+		oldRefreshDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("RefreshTime", "0")));
 	}
 	
 	void Update(){

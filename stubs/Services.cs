@@ -23,8 +23,8 @@ public static class PlayerPrefs {
 
 	public static int GetInt (string key) { S.ints.TryGetValue (key, out int v); return v; }
 	public static float GetFloat (string key) { S.floats.TryGetValue (key, out float v); return v; }
-	/// <summary>A missing key gives null.</summary>
-	public static string GetString (string key) { S.strings.TryGetValue (key, out string v); return v; }
+	/// <summary>As in the engine, a missing key gives the default value, by default "".</summary>
+	public static string GetString (string key, string defaultValue = "") { return S.strings.TryGetValue (key, out string v) ? v : defaultValue; }
 	public static void SetInt (string key, int value) { S.ints [key] = value; }
 	public static void SetFloat (string key, float value) { S.floats [key] = value; }
 	public static void SetString (string key, string value) { S.strings [key] = value; }

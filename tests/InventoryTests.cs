@@ -177,7 +177,7 @@ public class InventoryTests : GameTest {
 
 	[Fact]
 	public void TheVendorRestocksOnTheFirstStartHourlyAndOnRequest () {
-		Load ();
+		Assert.DoesNotContain ("Exception", Printed (() => Load ()));
 		var vendor = Get<ItemVendor> ("ItemVendor");
 		List<string> stock = Inventory.loadVendorItems ().Select (i => i.name).ToList ();
 		Assert.Equal (20, stock.Count);
