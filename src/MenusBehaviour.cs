@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.SceneManagement;
 
 public class MenusBehaviour : MonoBehaviour {
@@ -21,24 +22,24 @@ public class MenusBehaviour : MonoBehaviour {
     }
     public void openFB()
     {
-        float initTime = Time.timeSinceLevelLoad;
+        float initTime = Time.realtimeSinceStartup;
         Application.OpenURL("fb://profile/100000000000001");
-        float newtime = Time.timeSinceLevelLoad - initTime;
-        //if the game is unable to open fb:// path for some reason, a delay will be seen which is implemented below.
-        if (newtime <=1 )
-        {
-            Application.OpenURL("https://www.facebook.com/bravitor");
-        }
+        StartCoroutine(openWeb(initTime, "https://www.facebook.com/bravitor"));
     }
     public void openTwitter()
     {
-        float initTime = Time.timeSinceLevelLoad;
+        float initTime = Time.realtimeSinceStartup;
         Application.OpenURL("twitter://user?screen_name=bravitor");
-        float newtime = Time.timeSinceLevelLoad - initTime;
-        //if the game is unable to open twitter:// path for some reason, a delay will be seen which is implemented below.
+        StartCoroutine(openWeb(initTime, "https://www.twitter.com/bravitor"));
+    }
+    //if the app opens, the game is paused in the background and a delay will be seen; without one the web page opens.
+    IEnumerator openWeb(float initTime, string url)
+    {
+        yield return new WaitForSeconds(0.5f);
+        float newtime = Time.realtimeSinceStartup - initTime;
         if (newtime <= 1)
         {
-            Application.OpenURL("https://www.twitter.com/bravitor");
+            Application.OpenURL(url);
         }
     }
     public void openForum()

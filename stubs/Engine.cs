@@ -238,7 +238,7 @@ public static class Engine {
 	internal static List<Coroutine> routines = new List<Coroutine> ();
 	static List<KeyValuePair<double, Action>> timers = new List<KeyValuePair<double, Action>> ();
 	static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
-	internal static double clock, loadTime;
+	internal static double clock;
 	internal static bool loading;
 	internal static int pendingScene = -1;
 	static int frame;

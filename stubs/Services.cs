@@ -86,7 +86,6 @@ namespace UnityEngine.SceneManagement {
 				if (g.transform.parent is null && !g.kept)
 					Object.Destroy (g);
 			active = index;
-			Engine.loadTime = Engine.clock;
 			Engine.loading = true;
 			try {
 				sceneBuilder (index);

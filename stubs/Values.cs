@@ -96,7 +96,8 @@ public static class Mathf {
 }
 
 public static class Time {
-	public static float timeSinceLevelLoad { get { return (float)(Engine.clock - Engine.loadTime); } }
+	/// <summary>The loop's own clock stands for the real one; no other app takes the foreground here.</summary>
+	public static float realtimeSinceStartup { get { return (float)Engine.clock; } }
 }
 
 public static class Debug {

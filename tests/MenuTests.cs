@@ -19,10 +19,14 @@ public class MenuTests : GameTest {
 		Assert.False (Chartboost.hasMoreApps (CBLocation.Default));
 		string printed = Printed (() => {
 			Run ("click Menu openFB");
+			Run ("wait 1");
 			Run ("click Menu openTwitter");
+			// The app opens: no frame runs while it has the foreground.
+			Engine.clock += 5;
+			Run ("wait 1");
 			Run ("click Menu openForum");
 		});
-		Assert.Equal (new [] { "fb://profile/100000000000001", "https://www.facebook.com/bravitor", "twitter://user?screen_name=bravitor", "https://www.twitter.com/bravitor", "http://forums.toucharcade.com/showthread.php?t=287505" },
+		Assert.Equal (new [] { "fb://profile/100000000000001", "https://www.facebook.com/bravitor", "twitter://user?screen_name=bravitor", "http://forums.toucharcade.com/showthread.php?t=287505" },
 			printed.Split ('\n').Where (l => l.StartsWith ("OpenURL ")).Select (l => l.Substring (8).Trim ()));
 		PlayerPrefs.SetFloat ("1playerPosX", 4);
 		PlayerPrefs.SetFloat ("1playerPosZ", 5);
