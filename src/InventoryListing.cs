@@ -402,6 +402,7 @@ public class InventoryListing : MonoBehaviour
 			PlayerPrefs.SetInt ("playerToken", PlayerPrefs.GetInt ("playerToken") -1);
 			PlayerPrefs.Save ();
 			repairTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt ("playerToken") + " left)";
+			refreshTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt ("playerToken") + " left)";
 			// A token adds 3 durability, the same as an ad repair.
 			items [currentlySelectedItem].durability += 3;
 			Inventory.saveToInventory (items);
@@ -418,6 +419,7 @@ public class InventoryListing : MonoBehaviour
 		if (PlayerPrefs.GetInt ("playerToken") > 0) {
 			PlayerPrefs.SetInt ("playerToken", PlayerPrefs.GetInt ("playerToken") -1);
 			PlayerPrefs.Save ();
+			repairTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt ("playerToken") + " left)";
 			refreshTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt ("playerToken") + " left)";
 			IVendor.RefreshNewItem ();
 		}
@@ -444,6 +446,7 @@ public class InventoryListing : MonoBehaviour
 			print("Error downloading Version Number"); 
 			pass = 0;
 		}
+		Version.Dispose ();
 		
 		if (pass == 1) {
 			if (type == 1) {

@@ -34,13 +34,16 @@ public static class PlayerPrefs {
 	public static void Save () { File.WriteAllText (Path, JsonSerializer.Serialize (S, new JsonSerializerOptions { WriteIndented = true })); }
 }
 
-public class WWW {
+public class WWW : IDisposable {
 	static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (10) };
 	string url;
 	bool done;
 	public string text, error;
 
 	public WWW (string url) { this.url = url; }
+
+	/// <summary>The shared client holds the connection, so there is nothing of this download to release.</summary>
+	public void Dispose () { }
 
 	/// <summary>
 	/// Downloads once; a coroutine that yields this resumes after it.
