@@ -44,6 +44,7 @@ public static class Program {
 				Find (a [1])?.SendMessage (a [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", who?.GetComponent<Collider> ());
 				break;
 			case "click":
+				Engine.StartAwoken ();
 				GameObject g = Find (a [1]);
 				if (g != null)
 					Click (g, a [2], a.Length > 3 ? int.Parse (a [3]) : 0);

@@ -250,12 +250,7 @@ public static class Engine {
 			SceneManager.Load (index);
 		}
 		frame++;
-		foreach (MonoBehaviour b in Running ())
-			if (b.awoken && !b.started) {
-				b.started = true;
-				if (Call (b, "Start", null) is IEnumerator routine)
-					Start (b, routine, "Start");
-			}
+		StartAwoken ();
 		foreach (MonoBehaviour b in Running ())
 			if (b.started)
 				Call (b, "FixedUpdate", null);
@@ -279,6 +274,18 @@ public static class Engine {
 				Debug.LogException (e);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Start for each behaviour awoken since; as in the engine, a click in the next frame comes after it.
+	/// </summary>
+	public static void StartAwoken () {
+		foreach (MonoBehaviour b in Running ())
+			if (b.awoken && !b.started) {
+				b.started = true;
+				if (Call (b, "Start", null) is IEnumerator routine)
+					Start (b, routine, "Start");
+			}
 	}
 
 	/// <summary>

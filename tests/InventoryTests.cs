@@ -142,6 +142,8 @@ public class InventoryTests : GameTest {
 			Assert.Equal (loot.name, il.lootName.text);
 			Assert.Equal (ItemGenerator.generateDescription (loot), il.lootDescription.text);
 			Assert.Equal (new [] { loot.name }, Listed (il));
+			Run ("click Item0 selectItem");
+			Assert.True (Shown ("PopupPanel"));
 
 			PlayerPrefs.SetInt ("RemoveAds", 1);
 			Assert.DoesNotContain ("shown", Printed (() => Run ("click InventoryListing generateItem")));
