@@ -55,17 +55,17 @@ public class ItemGenerator
 		// Integer Range excludes the max, so durability is 5..9.
 		Item.durability = Random.Range(5,10);
 		
-		int bonusStat = 0;
+		int spellType = 0;
 		
 		// Category 0..7 indexes spriteCategory in ItemVendor, so that array needs eight entries in
 		// this order.
 		int category = Random.Range(0,8);
     	
-		string[] elementSuffix;
+		string[] itemNames;
 		
     	switch(category){
     		case 0:
-				elementSuffix = new string[]{"Royal Ascot","Old School Akubra","Ayam","Hunting Balaclava","Balmoral Bonnet","long Barretina","A Beanie","Black Bearskin","Medieval Beret","Bicorne",
+				itemNames = new string[]{"Royal Ascot","Old School Akubra","Ayam","Hunting Balaclava","Balmoral Bonnet","long Barretina","A Beanie","Black Bearskin","Medieval Beret","Bicorne",
 					"Grey Biretta","Boater","Boonie","Boudoir Hat","A Breton","Red Busby","Smokey Bear Hat","Campaign Hat","Capirote","Capotain","Cappello Romano",
 					"Tanjak","Tengkolok Raja","Serban","Cartwheel Hat","casquette","Caubeen","Chengziguan","Chilote Cap","A Chullo","Straw Chupalla","Songkok Melayu",
 					"Kopiah Putih","Sou'wester","Umbrella Hat","Worn Ushanka","Tyrolean Hat","Tudor Bonnet","Tubeteika","Tricorne","Trilby","Beaver Hat",
@@ -74,7 +74,7 @@ public class ItemGenerator
 				
 				// Integer Range with the array length as exclusive max always yields a valid
 				// index, whatever the list size.
-				Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+				Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 0;
     			Item.mana = Random.Range(50,155);
 				
@@ -108,12 +108,12 @@ public class ItemGenerator
 				
     			break;
     		case 1:
-    			elementSuffix = new string[]{"Royal Charm","Old School Charm","Bear Skin Charm","Hunting Charm","Natural Charm","Sea Charm","Wolf Skin Charm","Black Bear Charm","Snake Eyes","Dry Corn Charm",
+    			itemNames = new string[]{"Royal Charm","Old School Charm","Bear Skin Charm","Hunting Charm","Natural Charm","Sea Charm","Wolf Skin Charm","Black Bear Charm","Snake Eyes","Dry Corn Charm",
 							"Grey Metal Charm","Charm","Order Charm","Charm Set","Wall Charm","Great Charm","Smoked Wood","Shrinked Finger","Giant Toe","Tiger Nails",
 							"Compressed Wood","Oily Slime","King Charm","Nope Charm","Nails","Facial Hair","Stitched Eyes","Fish Eyes","Back Bone","Bear's Bone",
 							"Used Straw","Piece of Wood","A Rock","Pebble Charm","Phantom Knife","Toad","Poisonous Flower","Rotten Apple","Apple Seeds","Charming Face",
 							"Lucky Lint","Beaver Skin","Sun Charm","Rock Charm"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 1;
     			Item.health = Random.Range(50,155);
 				
@@ -142,12 +142,12 @@ public class ItemGenerator
 				
     			break;
     		case 2:
-    			elementSuffix = new string[]{"Royal Amulet","Old Amulet","Bear Tooth Amulet","Claw Amulet","Wood Bark Amulet","Muddy Amulet","Wolf Fang Amulet","Grizzly Amulet","Snake Eyes Amulet","Teeth Amulet",
+    			itemNames = new string[]{"Royal Amulet","Old Amulet","Bear Tooth Amulet","Claw Amulet","Wood Bark Amulet","Muddy Amulet","Wolf Fang Amulet","Grizzly Amulet","Snake Eyes Amulet","Teeth Amulet",
 							"Grey Metal Amulet","Amulet","Order Amulet","Magic Amulet"," Mirror Amulet","Great Amulet","Smoked Wood Amulet","Shrinked Toe Amulet","Toe Nail Amulet","Tiger Fang Amulet",
 							"Wooden Amulet","Brass Amulet","King Amulet","Copper Amulet","Pearls","Small Amulet","Wraith Eyes Amulet","Fish Head Amulet","Disk Bone Amulet","Bear's Amulet",
 							"Thin Amulet","Rocky Amulet","Rock","Pebble Amulet","Phantom Amulet","Pet Amulet","Poisonous Flower Amulet","Rotten Meat Amulet","Pineapple Amulet","Chain",
 							"Lucky Amulet","Beaver Eyes Amulet","Tail Amulet","Wild Grass Amulet"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 2;
     			Item.goldPerKill = Random.Range(1,4);
 				
@@ -175,12 +175,12 @@ public class ItemGenerator
 				
     			break;
     		case 3:
-    			elementSuffix = new string[]{"Royal Ring","Old Ring","Agate Ring","Alexandrite Ring","Amethyst Ring","Black Onyx Ring","Citrine Ring","Emerald Ring","Garnet Eyed Ring","Jade Ring",
+    			itemNames = new string[]{"Royal Ring","Old Ring","Agate Ring","Alexandrite Ring","Amethyst Ring","Black Onyx Ring","Citrine Ring","Emerald Ring","Garnet Eyed Ring","Jade Ring",
 							"Lapis Lazuli Ring","Moonstone","Opal Ring","Pearl Ring"," Peridot Ring","Great Ring","Ruby Ring","Sapphire Ring","Tanzanite Ring","Topaz Ring",
 							"Tourmaline Ring","Brass Ring","King Ring","Copper Ring","Turquoise Ring","Small Ring","Wraith Eyes Ring","Coral Ring","Aquamarine Ring","Quartz Ring",
 							"Thin Ring","Rocky Ring","Blue Topaz Ring","Pebble Ring","Phantom Ring","Ruby Ring","Crystal Ring","Diamond Ring","Zircon Ring","Loop",
 							"Lucky Ring","Olivine Ring","Lolite Ring","Golden Jubilee"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 3;
     			Item.reloadSpeed = Random.Range(0.1f,0.5f);
 				
@@ -210,12 +210,12 @@ public class ItemGenerator
 				
     			break;
     		case 4:
-    			elementSuffix = new string[]{"Royal Robe","Old Garment","Abaya","Tricivara","Black Robe","Kaftan","Senagalese Kaftan","Judge's Gown","Transparent Cape","Black Cloak",
+    			itemNames = new string[]{"Royal Robe","Old Garment","Abaya","Tricivara","Black Robe","Kaftan","Senagalese Kaftan","Judge's Gown","Transparent Cape","Black Cloak",
 							"Shiny Cloak","French Robe","Dragon Robe","Jubah","Cassock","Academy Robe","Ruby Robe","Light Vestment","Royal Drapes","Night Mantle",
 							"Tour Robe","White Cloak","King's Mantle","Royal Vestment","Nomadic Kaftan","Jubah Hitam","Ceremony Drapes","Royal Garment","White Abaya","Jubah Sado",
 							"Red Cloak","Rocky Robes","Blue Cape","Silk Cape","Ceremony Tunic","Ruby Tunic","Noble Drapes","Noble Mantle","Drapes","Tiger Robe",
 							"Classy Tunic","Classy Mantle","Classy Cape","Golden Cloak"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 4;
     			Item.health = Random.Range(50,155);
 				
@@ -241,12 +241,12 @@ public class ItemGenerator
 				
     			break;
     		case 5:
-    			elementSuffix = new string[]{"Royal Pants","Old Pants","Comfy Pants","Leather Pants","Black Pants","Breeches","Mongolese Kicks","Judge's Kicksies","Transparent Bell Bottom","Black Moles",
+    			itemNames = new string[]{"Royal Pants","Old Pants","Comfy Pants","Leather Pants","Black Pants","Breeches","Mongolese Kicks","Judge's Kicksies","Transparent Bell Bottom","Black Moles",
 							"Shiny Rice Bags","French Peg Tops","Skilts","Hams","Trolley Wags","Academy Pants","Canvasseens","Light Calf Clingers","Royal Bum Bags","Night Pants",
 							"Smart Pants","White Kicksies","King's Kicksters","Royal Kicksies","Nomadic Pants","Over Pants","Ceremonial Pants","Bottom Kicks","White Pants","Sleep Pants",
 							"Red Bermudas","Dungarees","Blue Pantaloons","Silk Pantaloons","Ceremony Pantaloons","Red Knickers","Noble Briefs","Noble Corduroys","Pedal Pushers","Tiger Chinos",
     						"Classy Pants","Classy Skilts","Silky Hams","Golden Moles"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 5;
     			Item.mana = Random.Range(75,300);
 				
@@ -274,12 +274,12 @@ public class ItemGenerator
 				
     			break;
     		case 6:
-    			elementSuffix = new string[]{"Pointe Shoe","Old Bast Shoe","Comfy Shoe","Blucher Shoe","Black Shoe","Brogue","Brogan","Cantabrian Albarcas","Chopine","Black Clog",
+    			itemNames = new string[]{"Pointe Shoe","Old Bast Shoe","Comfy Shoe","Blucher Shoe","Black Shoe","Brogue","Brogan","Cantabrian Albarcas","Chopine","Black Clog",
 							"Shiny Court Shoe","French Shoe","Derby Shoe","Dori","Moccasine","Academy Shoe","Espadrille","Light Boot","Royal Galesh","Giveh",
 							"Huarache","White Jumpsoles","King's Jutti","Royal Kleets","Nomadic Chappal","Sandal","Ceremonial Loafer","Bottom Mule","White Opanak","Opinga",
 							"Red Oxford","Pampootie","Blue Pointinini","Silk Slippers","Ceremony Silver Shoe","Red Sneaker","Noble Slipper","Noble Sandal","Tsarouhi","Tiger Shoe",
 							"Classy Winklepicker","Red Sandal","Silky Venetian","Golden Clog"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 6;
     			// Float Range, inclusive: 0.10..0.30; the description shows it times 100, so 0.25
     			// reads "+25".
@@ -315,8 +315,8 @@ public class ItemGenerator
 			
 			
     		case 7:
-    			elementSuffix = new string[]{"Aluxos Braca","Maximus Sladar","Clusion Redar","Black Worchian","Extempor Blatu","Masterium Phantom","Brofist","Canta Lupur","Cho","Aluxious Gram","Abra Za","Zam Zam","Logica Maxtermus","Maxterium Logica","Externus Bladu","Acamium Gall","Esperanza Smiff","Lightiuos grain","Romanium Grande","Rasperanza Redar","Alchemium Go","Westeros fil","Bracas Alexi","Tempo Forma","No Especi","San Dan to","Galium Salium","Santau","Manti Braza","Undescra Kuasa","Spill Blaka","Illusio Grande","Hypno Grande","Frantic Trace","Logica Externus","Redar Externus","Multi Externus","Grande Magi","Bandang","Gran extranus","Ramus Tranus","Extempor Gran","Aluxio Venetian","Esperanci Go"};
-    			Item.name = elementSuffix[Random.Range(0,elementSuffix.Length)];
+    			itemNames = new string[]{"Aluxos Braca","Maximus Sladar","Clusion Redar","Black Worchian","Extempor Blatu","Masterium Phantom","Brofist","Canta Lupur","Cho","Aluxious Gram","Abra Za","Zam Zam","Logica Maxtermus","Maxterium Logica","Externus Bladu","Acamium Gall","Esperanza Smiff","Lightiuos grain","Romanium Grande","Rasperanza Redar","Alchemium Go","Westeros fil","Bracas Alexi","Tempo Forma","No Especi","San Dan to","Galium Salium","Santau","Manti Braza","Undescra Kuasa","Spill Blaka","Illusio Grande","Hypno Grande","Frantic Trace","Logica Externus","Redar Externus","Multi Externus","Grande Magi","Bandang","Gran extranus","Ramus Tranus","Extempor Gran","Aluxio Venetian","Esperanci Go"};
+    			Item.name = itemNames[Random.Range(0,itemNames.Length)];
     			Item.category = 7;
 				
 				// Element 1..3 (exclusive max 4); the same value drives the description's element
@@ -327,9 +327,9 @@ public class ItemGenerator
     			
 				// 0 gives a mana-consuming shot, 1 a mana-generating beam; only one of the two
 				// mana fields is ever set.
-				bonusStat = Random.Range(0,2);
+				spellType = Random.Range(0,2);
     			
-				if(bonusStat == 0){   // SHOT
+				if(spellType == 0){   // SHOT
 					Item.projectileConsumeMana = Random.Range(30,40);
 					
 					//choose sprites
@@ -354,14 +354,13 @@ public class ItemGenerator
 					Item.projectileDamage = Random.Range(70,95);
 					
 					
-					// category is reused here as the split count: 1 or 2 with one-in-four odds,
-					// else 0. It no longer holds the slot after this line.
-					category = chanceInt(Random.Range(1,3));
+					// The split count: 1 or 2 with one-in-four odds, else 0.
+					int split = chanceInt(Random.Range(1,3));
 					
 					// A split shot trades damage for spread: accuracy rises to 1.1 and damage is
 					// rerolled to 30..54.
-					if(category > 0 && levelCheck > 4){
-						Item.projectileSplit = category;
+					if(split > 0 && levelCheck > 4){
+						Item.projectileSplit = split;
 						Item.projectileAccuracy = 1.1f;
 						Item.projectileDamage = Random.Range(30,55);
 					}
@@ -448,10 +447,9 @@ public class ItemGenerator
     	
 		// Scaling step: price is divided by 10 (integer) and raised to 1 + 0.14*level. Example:
 		// price 180, level 5 -> 18^1.7 ≈ 136. At level 0 the exponent is 1, so the price is just
-		// the tenth. Both reads of "GameLevel" return the same value within one call.
-		int priceReduction = PlayerPrefs.GetInt("GameLevel");
+		// the tenth.
 		Item.price /= 10;
-		Item.price = (int)Mathf.Round(Mathf.Pow(Item.price,1+(priceReduction*0.14f)));
+		Item.price = (int)Mathf.Round(Mathf.Pow(Item.price,1+(levelCheck*0.14f)));
 		
     	return Item;
     }
