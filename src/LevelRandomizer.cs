@@ -28,26 +28,26 @@ public class LevelRandomizer : MonoBehaviour
 
         for (int i = 0; i < enemyTypeCount; i++)
         {
-            StatsAndAttributes newObject = new StatsAndAttributes();
+            StatsAndAttributes enemy = new StatsAndAttributes();
 
             // Random.Range with ints excludes the upper bound, so at Level 2 health is 92 to 106.
-            newObject.MaxHealth = UnityEngine.Random.Range(80, 95) + Level * 6;
+            enemy.MaxHealth = UnityEngine.Random.Range(80, 95) + Level * 6;
             if (isBaseMap) {
                 // Base map enemies get 1.5 times the health.
-                newObject.MaxHealth *= 1.5f;
+                enemy.MaxHealth *= 1.5f;
             }
 
             // At Level 2 each resistance is 14 to 19.
             float Res = UnityEngine.Random.Range(10, 16) + Level * 2;
-            newObject.ElementalArmor.Add(0);
-            newObject.ElementalArmor.Add(Res);
-            newObject.ElementalArmor.Add(Res);
-            newObject.ElementalArmor.Add(Res);
+            enemy.ElementalArmor.Add(0);
+            enemy.ElementalArmor.Add(Res);
+            enemy.ElementalArmor.Add(Res);
+            enemy.ElementalArmor.Add(Res);
 
 
             // Chooses 1, 2 or 3 and zeros that armour; the same index sets the spell element.
             int indexWeakness = UnityEngine.Random.Range(1, 4);
-            newObject.ElementalArmor[indexWeakness] = 0;
+            enemy.ElementalArmor[indexWeakness] = 0;
 
 
             spellLoadouts spellCombo = new spellLoadouts();
@@ -78,7 +78,7 @@ public class LevelRandomizer : MonoBehaviour
 
             }
 
-            newObject.LoadOuts.Add(spellCombo);
+            enemy.LoadOuts.Add(spellCombo);
 
 
 
@@ -87,64 +87,64 @@ public class LevelRandomizer : MonoBehaviour
 
             // One type in three is melee; the rest are split evenly between archer and mage.
             int type = UnityEngine.Random.Range(0, 3);
-            newObject.isMelee = (type == 0 ? true : false);
-            if (newObject.isMelee)
+            enemy.isMelee = (type == 0 ? true : false);
+            if (enemy.isMelee)
             {
 
                 // Float Random.Range includes both bounds.
-                newObject.MoveSpeed = UnityEngine.Random.Range(2f, 2.3f) +  Level*0.05f;
-                newObject.AttackSpeed = UnityEngine.Random.Range(1.1f, 1.4f);
-                newObject.VolleyCount = 1;
-                newObject.ReloadDelay =UnityEngine.Random.Range(1.5f, 2.0f);
-                newObject.CharacterPrefab = MeleePrefab [UnityEngine.Random.Range(0, MeleePrefab.Length)];
-                newObject.stopChasingDistance = 1;
-                newObject.attackRange =  2;
+                enemy.MoveSpeed = UnityEngine.Random.Range(2f, 2.3f) +  Level*0.05f;
+                enemy.AttackSpeed = UnityEngine.Random.Range(1.1f, 1.4f);
+                enemy.VolleyCount = 1;
+                enemy.ReloadDelay =UnityEngine.Random.Range(1.5f, 2.0f);
+                enemy.CharacterPrefab = MeleePrefab [UnityEngine.Random.Range(0, MeleePrefab.Length)];
+                enemy.stopChasingDistance = 1;
+                enemy.attackRange =  2;
 
 
                 // A 1 in 4 chance of charging.
                 int chargeChance = UnityEngine.Random.Range(0, 4);
-                newObject.charging = (chargeChance == 0 ? true : false);
-                newObject.chargeDamage = 5 + Level * 3;
-                newObject.chargeInterval = UnityEngine.Random.Range(5, 8);
+                enemy.charging = (chargeChance == 0 ? true : false);
+                enemy.chargeDamage = 5 + Level * 3;
+                enemy.chargeInterval = UnityEngine.Random.Range(5, 8);
 
-                newObject.LoadOuts[0].projectileIndex = 0;
-                newObject.LoadOuts[0].projectileSpeed = 10;
-                newObject.LoadOuts[0].projectileAccuracy = 0;
-                newObject.LoadOuts[0].ProjectileDamage = UnityEngine.Random.Range(40, 50) + Level;
+                enemy.LoadOuts[0].projectileIndex = 0;
+                enemy.LoadOuts[0].projectileSpeed = 10;
+                enemy.LoadOuts[0].projectileAccuracy = 0;
+                enemy.LoadOuts[0].ProjectileDamage = UnityEngine.Random.Range(40, 50) + Level;
 
 
             }
             else
             {
-                int inInElement = UnityEngine.Random.Range(0,2);
+                int rangedType = UnityEngine.Random.Range(0,2);
 
-                if (inInElement == 0)
+                if (rangedType == 0)
                 {
-                    newObject.MoveSpeed = UnityEngine.Random.Range(1.5f, 2f) + Level * 0.05f;
-                    newObject.AttackSpeed = UnityEngine.Random.Range(1f, 1.2f);
-                    newObject.VolleyCount = UnityEngine.Random.Range(2, 4);
-                    newObject.ReloadDelay = UnityEngine.Random.Range(2, 5);
-                    newObject.CharacterPrefab = ArcherPrefab [UnityEngine.Random.Range(0, ArcherPrefab.Length)];
-                    newObject.stopChasingDistance = 25;
-                    newObject.attackRange = UnityEngine.Random.Range(30, 40);
+                    enemy.MoveSpeed = UnityEngine.Random.Range(1.5f, 2f) + Level * 0.05f;
+                    enemy.AttackSpeed = UnityEngine.Random.Range(1f, 1.2f);
+                    enemy.VolleyCount = UnityEngine.Random.Range(2, 4);
+                    enemy.ReloadDelay = UnityEngine.Random.Range(2, 5);
+                    enemy.CharacterPrefab = ArcherPrefab [UnityEngine.Random.Range(0, ArcherPrefab.Length)];
+                    enemy.stopChasingDistance = 25;
+                    enemy.attackRange = UnityEngine.Random.Range(30, 40);
 
                     // Archer projectiles match the weakness element, 1 to 3.
-                    newObject.LoadOuts[0].projectileIndex = indexWeakness;
-                    newObject.LoadOuts[0].projectileSpeed = 3 + Level * 0.05f;
-                    newObject.LoadOuts[0].projectileAccuracy = 0;
-                    newObject.LoadOuts[0].ProjectileDamage = UnityEngine.Random.Range(40, 45)  + Level;
+                    enemy.LoadOuts[0].projectileIndex = indexWeakness;
+                    enemy.LoadOuts[0].projectileSpeed = 3 + Level * 0.05f;
+                    enemy.LoadOuts[0].projectileAccuracy = 0;
+                    enemy.LoadOuts[0].ProjectileDamage = UnityEngine.Random.Range(40, 45)  + Level;
 
                 }
 
                 else
                 {
-                    newObject.MoveSpeed = UnityEngine.Random.Range(1.2f, 2f) + Level * 0.05f;
-                    newObject.AttackSpeed = UnityEngine.Random.Range(0.9f, 1.1f);
-                    newObject.VolleyCount = UnityEngine.Random.Range(1, 4);
-                    newObject.ReloadDelay = UnityEngine.Random.Range(1.5f, 4.5f);
-                    newObject.CharacterPrefab = MagePrefab [UnityEngine.Random.Range(0, MagePrefab.Length)];
-                    newObject.stopChasingDistance = 20;
-                    newObject.attackRange = UnityEngine.Random.Range(30, 35);
+                    enemy.MoveSpeed = UnityEngine.Random.Range(1.2f, 2f) + Level * 0.05f;
+                    enemy.AttackSpeed = UnityEngine.Random.Range(0.9f, 1.1f);
+                    enemy.VolleyCount = UnityEngine.Random.Range(1, 4);
+                    enemy.ReloadDelay = UnityEngine.Random.Range(1.5f, 4.5f);
+                    enemy.CharacterPrefab = MagePrefab [UnityEngine.Random.Range(0, MagePrefab.Length)];
+                    enemy.stopChasingDistance = 20;
+                    enemy.attackRange = UnityEngine.Random.Range(30, 35);
 
 
 
@@ -152,7 +152,7 @@ public class LevelRandomizer : MonoBehaviour
                     // earth 10 to 12.
                     if (indexWeakness == 1)
                     {
-                        newObject.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(4, 7);
+                        enemy.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(4, 7);
 
 
                     }
@@ -160,36 +160,36 @@ public class LevelRandomizer : MonoBehaviour
 
                     if (indexWeakness == 2)
                     {
-                        newObject.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(7, 10);
+                        enemy.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(7, 10);
 
                         // Only fire mages can burn, with a 1 in 3 chance.
                         int burnChance = UnityEngine.Random.Range(0, 3);
                         if (burnChance == 0)
                         {
-                            newObject.LoadOuts[0].burnChance = UnityEngine.Random.Range(25, 40);
-                            newObject.LoadOuts[0].burnDamage = UnityEngine.Random.Range(10, 15) + Level * 2;
+                            enemy.LoadOuts[0].burnChance = UnityEngine.Random.Range(25, 40);
+                            enemy.LoadOuts[0].burnDamage = UnityEngine.Random.Range(10, 15) + Level * 2;
                         }
                     }
                     if (indexWeakness == 3)
                     {
-                        newObject.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(10, 13);
+                        enemy.LoadOuts[0].projectileIndex = UnityEngine.Random.Range(10, 13);
 
                     }
 
-                    newObject.LoadOuts[0].projectileSpeed = 2.5f + Level * 0.05f;
-                    newObject.LoadOuts[0].projectileAccuracy = 0.5f + Level * 0.02f;
-                    newObject.LoadOuts[0].ProjectileDamage =UnityEngine.Random.Range(40, 50) + Level;
+                    enemy.LoadOuts[0].projectileSpeed = 2.5f + Level * 0.05f;
+                    enemy.LoadOuts[0].projectileAccuracy = 0.5f + Level * 0.02f;
+                    enemy.LoadOuts[0].ProjectileDamage =UnityEngine.Random.Range(40, 50) + Level;
 
                     // A 1 in 5 chance of nova, at half damage and speed divided by 1.2.
                     int nova = UnityEngine.Random.Range(0, 5);
 
                     if (nova == 0)
                     {
-                        newObject.LoadOuts[0].NovaChance = UnityEngine.Random.Range(15, 20);
-                        newObject.LoadOuts[0].NovaIndex = newObject.LoadOuts[0].projectileIndex ;
-                        newObject.LoadOuts[0].NovaSpeed = newObject.LoadOuts[0].projectileSpeed/ 1.2f;
-                        newObject.LoadOuts[0].NovaAccuracy = newObject.LoadOuts[0].projectileAccuracy;
-                        newObject.LoadOuts[0].NovaDamage = newObject.LoadOuts[0].ProjectileDamage / 2;
+                        enemy.LoadOuts[0].NovaChance = UnityEngine.Random.Range(15, 20);
+                        enemy.LoadOuts[0].NovaIndex = enemy.LoadOuts[0].projectileIndex ;
+                        enemy.LoadOuts[0].NovaSpeed = enemy.LoadOuts[0].projectileSpeed/ 1.2f;
+                        enemy.LoadOuts[0].NovaAccuracy = enemy.LoadOuts[0].projectileAccuracy;
+                        enemy.LoadOuts[0].NovaDamage = enemy.LoadOuts[0].ProjectileDamage / 2;
 
                     }
 
@@ -244,7 +244,7 @@ public class LevelRandomizer : MonoBehaviour
                 BP.setting.gemReward =level;
 
             }
-            BP.setting.enemyList.Add(newObject);
+            BP.setting.enemyList.Add(enemy);
 
         }
     }

@@ -14,8 +14,8 @@ public class Projectile_DB : MonoBehaviour {
         GS = (GameSetting)FindObjectOfType(typeof(GameSetting));
 
         List<projectileProperties> projectileProp = new List<projectileProperties>();
-        int t = GS.Characters[characterSetting].LoadOuts.Count;
-        for (int i = 0; i < t; i++)
+        int loadOutCount = GS.Characters[characterSetting].LoadOuts.Count;
+        for (int i = 0; i < loadOutCount; i++)
         {
             projectileProperties projectile = new projectileProperties();
             projectile.ProjectileObj = ProjectileObjs[GS.Characters[characterSetting].LoadOuts[i].projectileIndex];
@@ -38,9 +38,9 @@ public class Projectile_DB : MonoBehaviour {
     {
         GS = (GameSetting)FindObjectOfType(typeof(GameSetting));
 
-        List<impactProperties> impactpProp = new List<impactProperties>();
-        int t = GS.Characters[characterSetting].LoadOuts.Count;
-        for (int i = 0; i < t; i++)
+        List<impactProperties> impactProp = new List<impactProperties>();
+        int loadOutCount = GS.Characters[characterSetting].LoadOuts.Count;
+        for (int i = 0; i < loadOutCount; i++)
         {
             impactProperties impact = new impactProperties();
             impact.ImpactObj = ImpactObjs[GS.Characters[characterSetting].LoadOuts[i].impactIndex];
@@ -58,10 +58,10 @@ public class Projectile_DB : MonoBehaviour {
             projectile.damage = GS.Characters[characterSetting].LoadOuts[i].NovaDamage;
             projectile.elementalIndex = GS.Characters[characterSetting].LoadOuts[i].elementalIndex;
             impact.NovaProjectile = projectile;
-            impactpProp.Add(impact);
+            impactProp.Add(impact);
         }
 
-        return impactpProp;
+        return impactProp;
     }
 
     public class projectileProperties
