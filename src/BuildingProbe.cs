@@ -60,7 +60,7 @@ public class BuildingProbe : MonoBehaviour {
 	public void CreateBuilding (int Index){
 
 
-		structure =  Instantiate(buildings[Index],transform.position,transform.rotation) as GameObject;
+		structure =  Instantiate(buildings[Index],transform.position,transform.rotation);
 
 		foreach (Transform child in transform){
 			

@@ -92,7 +92,7 @@ public class BuildingWindow : MonoBehaviour {
 
 		// The previous preview is destroyed first so only one model turns on the podium.
 		Destroy (structureOnPodium);
-		structureOnPodium =  Instantiate(BuildingList.GetComponent<BuildingList>().Buildings[Index],podium.position,podium.localRotation) as GameObject;
+		structureOnPodium =  Instantiate(BuildingList.GetComponent<BuildingList>().Buildings[Index],podium.position,podium.localRotation);
 	}
 	public void build (){
 		// Gold is only spent when the balance covers the cost; otherwise a popup is shown and

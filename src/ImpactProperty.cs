@@ -14,7 +14,7 @@ public class ImpactProperty : MonoBehaviour {
         {
             for (int i = 0; i < 360; i += 45)
             {
-                GameObject proj = Instantiate(impact.NovaProjectile.ProjectileObj, new Vector3(transform.position.x, transform.position.y + 0.25f, transform.position.z), Quaternion.Euler(0, i, 0)) as GameObject;
+                GameObject proj = Instantiate(impact.NovaProjectile.ProjectileObj, new Vector3(transform.position.x, transform.position.y + 0.25f, transform.position.z), Quaternion.Euler(0, i, 0));
                 if(target.tag != "Level")
                     Physics.IgnoreCollision(target, proj.GetComponent<Collider>());
                 proj.GetComponent<ProjectileProperty>().initProjectile(impact.NovaProjectile, impact);

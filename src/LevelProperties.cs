@@ -85,7 +85,7 @@ public class LevelProperties : MonoBehaviour {
 		Destroy (enemyOnPodium);
 		// The preview is a full enemy prefab with its behaviour scripts and health bar turned off
 		// so it only stands on the podium.
-		GameObject enemyObject = Instantiate(levelSetting.enemyList [index].CharacterPrefab,enemiesPos.position,enemiesPos.localRotation)as GameObject;
+		GameObject enemyObject = Instantiate(levelSetting.enemyList [index].CharacterPrefab,enemiesPos.position,enemiesPos.localRotation);
 		enemyObject.GetComponent<AI>().enabled=false;
 		enemyObject.GetComponent<CharMove>().enabled=false;
 		enemyObject.GetComponent<CharCombat>().enabled=false;

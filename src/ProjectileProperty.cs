@@ -49,7 +49,7 @@ public class ProjectileProperty : MonoBehaviour {
         }
         else
         {
-            GameObject impact = Instantiate(impactProperties.ImpactObj, transform.position, transform.rotation) as GameObject;
+            GameObject impact = Instantiate(impactProperties.ImpactObj, transform.position, transform.rotation);
             impact.GetComponent<ImpactProperty>().initImpact(impactProperties, other,isNova);
             if(other.tag == "Player" || other.tag == "Enemy")
             {

@@ -37,7 +37,7 @@ public class structureWindow : MonoBehaviour {
         landslot = LandSlot;
         buildingName.text =BuildingWindow.buildingStats [index].Name;
         BuildingDescription.text = BuildingWindow.buildingStats [index].description+"\n"+ BuildingWindow.buildingStats [index].description2 + "\n\n" + BuildingWindow.buildingStats[index].description3 + "\n\n" + BuildingWindow.buildingStats[index].description4;
-        structureOnPodium = Instantiate(BuildingWindow.BuildingList.GetComponent<BuildingList>().Buildings[index], podium.transform.position, podium.transform.rotation) as GameObject;
+        structureOnPodium = Instantiate(BuildingWindow.BuildingList.GetComponent<BuildingList>().Buildings[index], podium.transform.position, podium.transform.rotation);
         secondaryCanvas.SetActive(true);
         secondaryCamera.SetActive(true);
 
